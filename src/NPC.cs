@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// This class has no behaviour yet.
+/// </summary>
+public class NPC : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+        
+    }
+}

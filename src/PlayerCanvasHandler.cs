@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class PlayerCanvasHandler : MonoBehaviour
+{
+    [SerializeField] private PlayerControl m_PlayerControlRef;
+    [SerializeField] private GameObject m_UICanvasRef;
+    [SerializeField] private MouseLook m_MouseLookRef;
+
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Tab toggles the canvas. While it is open, movement and look are off and the cursor is free;
+    /// closing it restores both and locks the cursor again.
+    /// </summary>
+    void ToggleCanvasStatus()
+    {
+        bool _tempCheck = m_UICanvasRef.activeSelf;
+
+        m_PlayerControlRef.SetActive(_tempCheck);
+        m_MouseLookRef.enabled = _tempCheck;
+        m_UICanvasRef.gameObject.SetActive(!_tempCheck);
+        Cursor.lockState = _tempCheck == true ? CursorLockMode.Locked : CursorLockMode.None;
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Tab))
+        {
+            ToggleCanvasStatus();
+            Debug.Log("toggling");
+        }
+    }
+}
