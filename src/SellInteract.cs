@@ -49,18 +49,14 @@ public class SellInteract : Interactable
         TextManager.instance.FadeIn();
 
 
-        // The sale needs a valid number and a held stock name. The payout uses the requested
-        // _number, not the count actually removed.
+        // The sale needs a valid number and a held stock name, and pays for the shares removed.
         if (int.TryParse(howmany, out int _number) && _pc.HoldingStock(what))
         {
             int sold = _pc.RemoveStock(what, _number);
 
-            float money = m_stockMarket.m_WalletRef.SellStock(_number, what, StockSpawner.GetScalar(what), m_stockMarket.GetValue());
+            float money = m_stockMarket.m_WalletRef.SellStock(sold, what, StockSpawner.GetScalar(what), m_stockMarket.GetValue());
 
             yield return TextManager.instance.RevealTextCoro($"You successfully sold {sold} {what}, for a total of ${money.ToString("0.00")}.");
-            // The cursor is locked again only after a successful sale; after a failed one it stays
-            // free.
-            Cursor.lockState = CursorLockMode.Locked;
         }
         else
         {
@@ -75,6 +71,8 @@ public class SellInteract : Interactable
             gameObject.SetActive(false);
 
         _pc.SetActive(true);
+        // The cursor is locked again after either answer, as the player takes back control.
+        Cursor.lockState = CursorLockMode.Locked;
 
         m_source.Stop();
         m_source.clip = m_ring;
