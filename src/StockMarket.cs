@@ -147,7 +147,7 @@ public class StockMarket : MonoBehaviour
             m_stockValue += (Random.value * m_upScale);
             m_currentText.color = Color.green;
             m_currentText.text = "▲";
-        }else if (val > 1f - (m_upChance - m_stayChance))
+        }else if (val > 1f - (m_upChance + m_stayChance))
         {
             //stay the same
             m_currentText.color = Color.grey;
