@@ -17,6 +17,7 @@ public class Clock : MonoBehaviour
     [SerializeField] private PlayerControl m_Player;
     [SerializeField] private Level m_Level;
     [SerializeField] private FadeScreen m_fadeScreen;
+    [SerializeField] private EndSystem m_endScreen;
 
     bool transition = false;
 
@@ -93,9 +94,15 @@ public class Clock : MonoBehaviour
             yield return m_fadeScreen.FadeOutCoro();
             m_Player.SetActive(true);
         }
+        else
+        {
+            // When DayCount reaches zero, the screen stays faded, the player stays disabled and the
+            // end screen shows; transition stays set, so no further day-over pass starts.
+            m_endScreen.gameObject.SetActive(true);
+            m_endScreen.CreateEndingText();
+            yield break;
+        }
 
-        // When DayCount reaches zero, the screen stays faded and the player stays disabled, so the
-        // end of the game is handled elsewhere.
         transition = false;
     }
 
