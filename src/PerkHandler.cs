@@ -20,7 +20,7 @@ public class PerkHandler : MonoBehaviour
     }
 
     //Call this function to activate the perk using the perk handler
-    void ActivatePerk()
+    public void ActivatePerk()
     {
         //Pass the perk to the player and equip it
         m_PlayerRef.ActivatePerk(m_ThisPerk);

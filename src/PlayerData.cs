@@ -79,6 +79,9 @@ public class PlayerData : MonoBehaviour
 
             if (_NewPerk.m_PerkType == PerkType.PerkType_Optioneering)
             { m_PlayerControlRef.m_DoubleGains = true;}
+
+            if (_NewPerk.m_PerkType == PerkType.PerkType_Mindfulness)
+            { m_PlayerControlRef.m_Mindful = true; }
         }
         switch (_NewPerk.m_PerkType)
         {
