@@ -12,6 +12,7 @@ public class TestLine : MonoBehaviour
     void Start()
     {
         startVertex = Vector3.zero;
+        CreateLineMaterial();
     }
     
     // Update is called once per frame
