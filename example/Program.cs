@@ -121,7 +121,9 @@ public static class Host
         {
             Vector3 f = player.transform.forward;
             double heading = (System.Math.Atan2(f.x, f.z) * 180 / System.Math.PI + 360) % 360;
-            screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "player at {0} heading {1:F0}", player.transform.position, heading));
+            // Pitch is the camera's, up positive
+            double pitch = System.Math.Asin(Mathf.Clamp(Camera.main.transform.forward.y, -1, 1)) * 180 / System.Math.PI;
+            screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "player at {0} heading {1:F0} pitch {2:F0}", player.transform.position, heading, pitch));
         }
         foreach (GL.Drawing drawing in GL.Drawings)
         {

@@ -19,8 +19,7 @@ public class MouseLook : MonoBehaviour
 
     /// <summary>
     /// Pitch and yaw are each clamped to ±90 degrees. With no player body, the camera itself turns
-    /// by the clamped yaw. With a body, only the body turns, by the raw frame delta, and pitch is
-    /// never applied.
+    /// by the clamped yaw. With a body, the body turns by the raw frame delta and the camera pitches.
     /// </summary>
     void CameraLook()
     {
@@ -41,6 +40,7 @@ public class MouseLook : MonoBehaviour
         else
         {
             m_PlayerBody.Rotate(Vector3.up * x);
+            transform.localRotation = Quaternion.Euler(m_XRotation, 0, 0);
         }
     }
 

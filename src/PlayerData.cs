@@ -37,14 +37,14 @@ public class PlayerData : MonoBehaviour
   private float baseMoveValue = 1;
 
   /// <summary>
-  /// The level-up test uses a fixed 100, not m_XPThreshold, and XP is never reduced. After the
-  /// first crossing, every later gain grants five more perk choices.
+  /// Passing m_XPThreshold spends that much XP on a level up.
   /// </summary>
   public void AddExperience(int _Num)
     {
         m_CurrentPlayerXP += _Num;
-        if(m_CurrentPlayerXP > 100)
+        if(m_CurrentPlayerXP > m_XPThreshold)
         {
+            m_CurrentPlayerXP -= m_XPThreshold;
             LevelUp();
         }
     }
@@ -82,7 +82,6 @@ public class PlayerData : MonoBehaviour
 
             if (_NewPerk.m_PerkType == PerkType.PerkType_Mindfulness)
             { m_PlayerControlRef.m_Mindful = true; }
-        }
         switch (_NewPerk.m_PerkType)
         {
           case PerkType.PerkType_Dilligence:
@@ -116,6 +115,7 @@ public class PlayerData : MonoBehaviour
         }
         UpdateUI();
         m_CurrentPerkChoices--;
+        }
       }
     }
 

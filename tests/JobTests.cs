@@ -183,8 +183,10 @@ public class JobTests
         Assert.False(move.enabled);
         Assert.False(Play.Find<MouseLook>().enabled);
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
-        screen = Play.Do("button Capitalisation", "button Dilligence", "button Observation", "button Optioneering", "button Mindfulness", "button Teamwork");
+        // A perk already held takes no choice
+        screen = Play.Do("button Capitalisation", "button Capitalisation", "button Dilligence", "button Observation", "button Optioneering", "button Mindfulness", "button Teamwork");
         Assert.Contains("Capitalisation: 2", screen);
+        Assert.DoesNotContain("Capitalisation: 3", screen);
         Assert.Contains("Dilligence: 1", screen);
         Assert.Contains("Observation: 1", screen);
         Assert.Contains("Optioneering: 1", screen);
@@ -220,6 +222,8 @@ public class JobTests
         Assert.InRange(player.position.z - start.z, 0.1f, 1);
         Assert.InRange(player.GetComponent<Rigidbody>().velocity.magnitude, 0.1f, 16);
         Assert.NotEqual(0.6f, eye.localPosition.y);
+        Play.Do("look 0 1 20");
+        Assert.InRange(eye.forward.y, 0.5f, 0.6f);
         Assert.Contains("heading 90", Play.Do("look 1 0 54"));
         player.position = new Vector3(0, 5, 0);
         Play.Do("press F9");
