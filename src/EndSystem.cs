@@ -27,8 +27,7 @@ public class EndSystem : MonoBehaviour
     {
         // Frees the cursor so the player can click the ending buttons.
         Cursor.lockState = CursorLockMode.None;
-        string s = "Congratulations on completing the game. You made $" + m_WalletRef.m_CurrentSales + " across the 5 days before the bubble popped. Your Rank is: ";
-        m_EndingText.text = s;
+        m_EndingText.text = "Congratulations on completing the game. You made $" + m_WalletRef.m_CurrentSales + " across the 5 days before the bubble popped. Your Rank is: ";
         m_RankText.text = "Penny Pincher";
 
         m_EndingImage.sprite = EndingImages[0];

@@ -57,9 +57,8 @@ public class Stockpile : MonoBehaviour
             }
             else
             {
-                int reMoved = m_stocks[_st];
+                countToReturn = m_stocks[_st];
                 m_stocks[_st] = 0;
-                countToReturn = reMoved; 
             }
             UpdateDisplay();
             return countToReturn;
