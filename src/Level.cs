@@ -265,9 +265,9 @@ public class Level : MonoBehaviour
                     case 'p':
                         newObj = Instantiate(m_PhonePrefab, new Vector3(_i * 2, 0.75f, _j * 2), Quaternion.identity, m_PhoneParent.transform);
 
-                        SellInteract tempBehaviour = newObj.GetComponent<SellInteract>();
-                        tempBehaviour.m_keyMaster = m_KeyMasterRef;
-                        tempBehaviour.m_stockMarket = m_StockMarketRef;
+                        SellInteract sellInteract = newObj.GetComponent<SellInteract>();
+                        sellInteract.m_keyMaster = m_KeyMasterRef;
+                        sellInteract.m_stockMarket = m_StockMarketRef;
                         m_PhoneList.Add(newObj);
                         break;
                     case 's':

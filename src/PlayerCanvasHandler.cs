@@ -17,12 +17,12 @@ public class PlayerCanvasHandler : MonoBehaviour
     /// </summary>
     void ToggleCanvasStatus()
     {
-        bool _tempCheck = m_UICanvasRef.activeSelf;
+        bool _canvasOpen = m_UICanvasRef.activeSelf;
 
-        m_PlayerControlRef.SetActive(_tempCheck);
-        m_MouseLookRef.enabled = _tempCheck;
-        m_UICanvasRef.gameObject.SetActive(!_tempCheck);
-        Cursor.lockState = _tempCheck == true ? CursorLockMode.Locked : CursorLockMode.None;
+        m_PlayerControlRef.SetActive(_canvasOpen);
+        m_MouseLookRef.enabled = _canvasOpen;
+        m_UICanvasRef.gameObject.SetActive(!_canvasOpen);
+        Cursor.lockState = _canvasOpen ? CursorLockMode.Locked : CursorLockMode.None;
     }
 
     void Update()

@@ -81,8 +81,8 @@ public class Stockpile : MonoBehaviour
         {
             
             var element = Instantiate(m_stockUIPrefab, m_stockUIParent);
-            var name = element.GetComponent<TextMeshProUGUI>();
-            name.text = $"{stock.Key} x{stock.Value}";
+            var label = element.GetComponent<TextMeshProUGUI>();
+            label.text = $"{stock.Key} x{stock.Value}";
         }   
     }
 }

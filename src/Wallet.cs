@@ -20,11 +20,11 @@ public class Wallet : MonoBehaviour
         m_text.text = "$" + m_CurrentSales.ToString("0.00");
     }
 
-    public float SellStock(int _SellValue, string _StockName, float _stockScaler, float _stockPrice)
+    public float SellStock(int _SellCount, string _StockName, float _stockScaler, float _stockPrice)
     {
         // Payout is count times capitalisation times the domain scalar times the current price; 10
         // shares at 1.3 scalar, 1 capitalisation and price 0.5 give 6.5.
-        float val = _SellValue * m_PlayerDataRef.m_Capitalisation * _stockScaler * _stockPrice;
+        float val = _SellCount * m_PlayerDataRef.m_Capitalisation * _stockScaler * _stockPrice;
         if (m_PlayerDataRef.m_CurrentPerks.Contains(m_CapitalisationPerk))
         {
             val *= 2;
