@@ -8,7 +8,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void J1_MenuStartLoadsTheGameAndExitQuits()
+    public void MenuStartLoadsTheGameAndExitQuits()
     {
         Scenes.Register();
         Engine.LoadScene(0);
@@ -22,7 +22,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_OfficeIsBuiltFromTheGridsAndF12BringsBackPhonesAndStocks()
+    public void OfficeIsBuiltFromTheGridsAndF12BringsBackPhonesAndStocks()
     {
         Play.Game();
         Level level = Play.Find<Level>();
@@ -41,7 +41,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_EverySpawnerGetsAPickupAboutOneInTenAScam()
+    public void EverySpawnerGetsAPickupAboutOneInTenAScam()
     {
         Play.Game();
         StockSpawner spawner = Play.Find<StockSpawner>();
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_PickingUpAddsTheSharesAndAScamPaysOrTakesShares()
+    public void PickingUpAddsTheSharesAndAScamPaysOrTakesShares()
     {
         Play.Game();
         URLPickUp pickup = Play.Pickup("www.boo.com", 5, false);
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_SellingPaysForTheSharesHeldAndAnAnswerItCantUseUsesTheCall()
+    public void SellingPaysForTheSharesHeldAndAnAnswerItCantUseUsesTheCall()
     {
         Play.Game();
         Play.Find<PlayerData>().m_Capitalisation = 1;
@@ -107,7 +107,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_MarketMovesEveryFiveMinutesFromHalfPastNineAndDrawsItsChart()
+    public void MarketMovesEveryFiveMinutesFromHalfPastNineAndDrawsItsChart()
     {
         Play.Game();
         string screen = Play.Do("wait 898");
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_AtFourTheDayEndsFadesAndTheNextDayBegins()
+    public void AtFourTheDayEndsFadesAndTheNextDayBegins()
     {
         Play.Game();
         Level level = Play.Find<Level>();
@@ -144,7 +144,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TheLastDayEndsOnTheEndScreenAndMenuStartsANewGame()
+    public void TheLastDayEndsOnTheEndScreenAndMenuStartsANewGame()
     {
         Play.Game();
         Play.Find<Clock>().DayCount = 1;
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_PerkButtonsEquipPerksWhileChoicesLast()
+    public void PerkButtonsEquipPerksWhileChoicesLast()
     {
         Play.Game();
         PlayerData data = Play.Find<PlayerData>();
@@ -212,7 +212,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_MovingTurningAndStartPoints()
+    public void MovingTurningAndStartPoints()
     {
         Play.Game();
         Transform player = Play.Find<PlayerControl>().transform;
@@ -234,7 +234,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_DecorFacesTheCameraSpinsAndWaves()
+    public void DecorFacesTheCameraSpinsAndWaves()
     {
         Play.Game();
         Billboard label = Play.Find<Billboard>();
@@ -251,7 +251,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TestLineDrawsFromTheRightClickAndTheStandFreezesThePlayer()
+    public void TestLineDrawsFromTheRightClickAndTheStandFreezesThePlayer()
     {
         Play.Game();
         Play.Do("rclick 0.25");
